@@ -1,0 +1,7 @@
+namespace ButtonInterface
+{
+	/// <summary>
+	/// Kind of quantity a channel measures.
+	/// </summary>
+	public enum ChannelType { Humidity, Temperature }
+}
