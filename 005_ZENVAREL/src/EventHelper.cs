@@ -7,7 +7,7 @@ namespace ZENVAREL
         /// <summary>
         /// Calls each subscriber separately, so one failing listener does not stop the rest.
         /// </summary>
-        public static void Dispatch<EventArgType>(EventHandler<EventArgType> Event, object Sender,
+        public static void Dispatch<EventArgType>(this EventHandler<EventArgType> Event, object Sender,
             Func<EventArgType> ArgumentBuilder)
             where EventArgType : EventArgs
         {
@@ -57,7 +57,7 @@ namespace ZENVAREL
         /// Each listener gets its own EventValueArgs wrapping the same NewValue; a reference-type
         /// value is shared between them.
         /// </summary>
-        public static void Dispatch<TValue>(EventHandler<EventValueArgs<TValue>> Event, object Sender,
+        public static void Dispatch<TValue>(this EventHandler<EventValueArgs<TValue>> Event, object Sender,
             TValue NewValue)
         {
             EventHandler<EventValueArgs<TValue>> TheEvent = Event;
@@ -91,7 +91,7 @@ namespace ZENVAREL
             }
         }
 
-        public static void Dispatch(EventHandler Event,
+        public static void Dispatch(this EventHandler Event,
             object Sender)
         {
             EventHandler TheEvent = Event;
@@ -128,7 +128,7 @@ namespace ZENVAREL
         /// <summary>
         /// No local copy is taken here; the parameter already holds a snapshot of the event field.
         /// </summary>
-        public static void Dispatch(System.ComponentModel.PropertyChangedEventHandler Event,
+        public static void Dispatch(this System.ComponentModel.PropertyChangedEventHandler Event,
             object Sender, string strPropertyName)
         {
             if (Event != null)
@@ -164,7 +164,7 @@ namespace ZENVAREL
         /// For delegates not known at compile time; DynamicInvoke wraps handler errors in
         /// TargetInvocationException, so the traced message is that wrapper's.
         /// </summary>
-        public static void Dispatch<EventArgType>(Delegate Event, object Sender,
+        public static void Dispatch<EventArgType>(this Delegate Event, object Sender,
             Func<EventArgType> ArgumentBuilder)
             where EventArgType : EventArgs
         {

@@ -1,4 +1,3 @@
-using ZENVAREL.Localization;
 using ZENVAREL.Services;
 using System;
 
@@ -46,12 +45,12 @@ namespace ZENVAREL.Resources
             // feature.
             if (m_nCount < m_nMax && m_nCount >= 0)
             {
-                m_CurrentState = TrialState.Limited;
+                m_CurrentState = TrialState.TrialActive;
                 m_nRemaining = m_nMax - m_nCount;
             }
             else
             {
-                m_CurrentState = TrialState.Disabled;
+                m_CurrentState = TrialState.TrialExpired;
                 m_nRemaining = 0;
             }
         }

@@ -163,12 +163,12 @@ namespace ZENVAREL.Persistence
         {
             // The trailing separator makes the folder a directory URI; without it MakeRelativeUri
             // would treat the last folder name as a file and drop it.
-            Uri folderUri = new Uri(strProjectFolder + "\\");
+            Uri folderUri = new Uri(strProjectFolder + System.IO.Path.DirectorySeparatorChar);
             // Throws UriFormatException for a path that is not absolute.
             Uri pathUri = new Uri(strPath);
 
-            // Undoes URI escaping such as %20 and turns URI slashes back into Windows separators.
-            return Uri.UnescapeDataString(folderUri.MakeRelativeUri(pathUri).OriginalString).Replace('/', '\\');
+            // Undoes URI escaping such as %20 and turns URI slashes back into the platform's separators.
+            return Uri.UnescapeDataString(folderUri.MakeRelativeUri(pathUri).OriginalString).Replace('/', System.IO.Path.DirectorySeparatorChar);
         }
 
         public static FilePath CreateRelativePath(string strAbsolutePath, string strProjectFolder)

@@ -1,4 +1,3 @@
-using ZENVAREL.Reporting;
 using System;
 
 namespace ZENVAREL.Services

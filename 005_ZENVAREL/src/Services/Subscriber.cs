@@ -78,8 +78,7 @@ namespace ZENVAREL.Services
             if (LastName.Length > MaximumNameLength)
                 LastName = LastName.Substring(0, MaximumNameLength);
 
-            // Throws NullReferenceException if the deserialized data had no e-mail address.
-            if (EmailAddress.Length > MaximumEmailLength)
+            if (EmailAddress != null && EmailAddress.Length > MaximumEmailLength)
                 EmailAddress = EmailAddress.Substring(0, MaximumEmailLength);
 
             return !string.IsNullOrEmpty(EmailAddress);
