@@ -88,7 +88,7 @@ namespace ZENVAREL.Update
         
         /// <summary>
         /// Create a new Application Update Manager.
-        /// Attempts to get the update tag from the current application configuration.
+        /// Attempts to get the update tag, mode and site from the current application configuration.
         /// </summary>
         public ApplicationUpdateManager(IApplicationUpdate UpdateHandler)
         {
@@ -106,9 +106,15 @@ namespace ZENVAREL.Update
             }
             m_ApplicationUpdate = UpdateHandler;
             m_UpdateData = new UpdateData(CurrentApplicationVersion);
+            if (Enum.TryParse(AppParams.UpdateMode, out UpdateData.EMode Mode))
+            {
+                m_UpdateData.Mode = Mode;
+            }
 
             m_ApplicationUpdate.ApplicationClosing += Application_Closing;
             m_Applier = new SetupUpdateApplier();
+
+            Uri.TryCreate(AppParams.Urls.UpdateSite, UriKind.Absolute, out m_uriSite);
         }
 
 
@@ -213,7 +219,7 @@ namespace ZENVAREL.Update
         /// Current version of the updater
         /// </summary>
         /// <returns>Version of this updater</returns>
-        public Version CurrentApplicationVersion => new Version(Application.ProductVersion);
+        public Version CurrentApplicationVersion => new Version(System.Windows.Forms.Application.ProductVersion);
 
         public override ISite Site
         {
@@ -663,7 +669,7 @@ namespace ZENVAREL.Update
         /// <returns></returns>
         private string CommitFile(string strTemporaryPath, string strFinalFilename)
         {
-            string strBaseFolder = Storage.UserLocalAppDataPath(false);
+            string strBaseFolder = KnownLocations.UserLocalAppDataPath(false);
             string strDestinationFile = Path.Combine(strBaseFolder, strFinalFilename);
 
             string strFullBase = Path.GetFullPath(string.IsNullOrEmpty(strBaseFolder) ? "." : strBaseFolder);

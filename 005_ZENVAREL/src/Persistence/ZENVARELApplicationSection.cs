@@ -6,7 +6,7 @@ namespace ZENVAREL.Persistence
     /// The &lt;zenvarel&gt; section of the application's configuration file:
     /// <code>
     /// &lt;section name="zenvarel" type="ZENVAREL.Persistence.ZENVARELApplicationSection, ZENVAREL"/&gt;
-    /// &lt;zenvarel tag="..." updateMode="Download"&gt;&lt;urls homePage="..." purchase="..." updateSite="..."/&gt;&lt;/zenvarel&gt;
+    /// &lt;zenvarel tag="..." updateMode="DownloadUpdates"&gt;&lt;urls homePage="..." purchase="..." updateSite="..."/&gt;&lt;/zenvarel&gt;
     /// </code>
     /// </summary>
     public class ZENVARELApplicationSection : ConfigurationSection
