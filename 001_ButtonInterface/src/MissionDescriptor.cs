@@ -108,7 +108,7 @@ namespace ButtonInterface
 				return new byte[1] {0};
 
 			StringBuilder sb = new StringBuilder();
-			sb.Append("zenvarel:");
+			sb.Append("n8i:");
 			foreach (string Key in m_Values.Keys)
 			{
 				sb.AppendFormat("{0}={1};", Key, m_Values[Key]);
