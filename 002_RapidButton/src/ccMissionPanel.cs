@@ -1,7 +1,6 @@
 using RapidButton.UI;
 using System;
 using System.Windows.Forms;
-using static ButtonInterface.BtDefs;
 
 namespace RapidButton
 {
@@ -40,7 +39,7 @@ namespace RapidButton
 			}
 			else
 			{
-				md = new ButtonInterface.MissionDescriptor(bUseTag: false);
+				md = new ButtonInterface.MissionDescriptor(bWriteMissionInfo: false);
 			}
 
 			// The sample rate is 1 to 255 minutes, so 15 gives a 15-minute interval.

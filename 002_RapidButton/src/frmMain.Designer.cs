@@ -183,7 +183,6 @@ namespace RapidButton
             this.grphTemperature.ScrollMinX = 0D;
             this.grphTemperature.ScrollMinY = 0D;
             this.grphTemperature.ScrollMinY2 = 0D;
-            this.grphTemperature.SelectAppendModifierKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Shift | System.Windows.Forms.Keys.Control)));
             this.grphTemperature.Size = new System.Drawing.Size(587, 335);
             this.grphTemperature.TabIndex = 6;
             this.grphTemperature.UseExtendedPrintDialog = true;
@@ -479,7 +478,7 @@ namespace RapidButton
             this.tusUnits.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tusUnits.Name = "tsdUnits";
             this.tusUnits.Size = new System.Drawing.Size(47, 43);
-            this.tusUnits.TemperatureUnits = ButtonInterface.ChannelUnits.Celsius;
+            this.tusUnits.TemperatureUnits = ButtonInterface.ChannelUnits.DegreesCelsius;
             this.tusUnits.Text = "Units";
             this.tusUnits.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.tusUnits.TemperatureUnitChanged += new System.EventHandler<RapidButton.UI.TemperatureUnitChangedEventArgs>(this.tusUnits_TemperatureUnitChanged);

@@ -152,7 +152,7 @@ namespace RapidButton
             else
             {
                 var r = m_ResourceManager.GetResourceInfo();
-                m_bExpiredTrial = r.State == ZENVAREL.Services.TrialState.Expired;
+                m_bExpiredTrial = r.State == ZENVAREL.Services.TrialState.TrialExpired;
             }
         }
 
@@ -172,6 +172,10 @@ namespace RapidButton
 
         private void frmMain_Shown(object sender, EventArgs e)
         {
+            // Mono raises Shown even after Load has closed the form, as the missing-driver path
+            // does, so a closed form skips the start.
+            if (this.IsDisposed)
+                return;
             // The update check starts before the cache loads and the licence dialogs appear, so it
             // runs alongside them.
             this.m_UpdateManager.BeginCheck(null, true, 0);
@@ -199,7 +203,7 @@ namespace RapidButton
             {
                 // For an invalid or missing licence, an expired trial shows only a notice.
                 // Otherwise the reminder dialog shows the trial usage.
-                if (m_ResourceManager.GetResourceInfo().State == ZENVAREL.Services.TrialState.Expired)
+                if (m_ResourceManager.GetResourceInfo().State == ZENVAREL.Services.TrialState.TrialExpired)
                 {
                     using (Dialog.frmTrialExpired frm = new Dialog.frmTrialExpired())
                     {

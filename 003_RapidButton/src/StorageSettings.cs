@@ -18,7 +18,7 @@ namespace RapidButton
     /// </summary>
     public String FirstColumn { get; set; } = "A";
     public int FirstRow { get; set; } = 5;
-    public ChannelUnits TemperatureUnit { get; set; } = ChannelUnits.Celsius;
+    public ChannelUnits TemperatureUnit { get; set; } = ChannelUnits.DegreesCelsius;
     public int GapBetweenBlocks { get; set; } = 0;
     public Boolean SaveSerialNumbers { get; set; } = false;
     public Boolean SaveTags { get; set; } = false;

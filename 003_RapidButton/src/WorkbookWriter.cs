@@ -113,10 +113,10 @@ namespace RapidButton
                 bool bFirstChannelInBlock = true;
                 int nRowInBlock = nCurrentRow;
                 int nCurrentOffset = m_nCurrentColumn;
-                // Reserves the time column plus the first data column; each later channel adds one
-                // more column below. With two channels starting at column 1 the block spans
-                // columns 1 to 3, and the cursor moves to 4 plus the gap.
-                m_nCurrentColumn += 2;
+                // Reserves the time column; each channel adds its data column below. With two
+                // channels starting at column 1 the block spans columns 1 to 3, and the cursor
+                // moves to 4 plus the gap.
+                m_nCurrentColumn += 1;
                 int nDataColumn = nCurrentOffset + 1;
 
                 foreach (ChannelLog channel in logs.Channels)
@@ -194,16 +194,16 @@ namespace RapidButton
                 // format.
                 switch (Unit)
                 {
-                    case ChannelUnits.Ratio:
+                    case ChannelUnits.Fraction:
                         erCell.Style.Numberformat.Format = "#0.0%";
                         break;
-                    case ChannelUnits.Celsius:
+                    case ChannelUnits.DegreesCelsius:
                         erCell.Style.Numberformat.Format = "#0.000 °C";
                         break;
-                    case ChannelUnits.Fahrenheit:
+                    case ChannelUnits.DegreesFahrenheit:
                         erCell.Style.Numberformat.Format = "#0.000 °F";
                         break;
-                    case ChannelUnits.Kelvin:
+                    case ChannelUnits.DegreesKelvin:
                         erCell.Style.Numberformat.Format = "#0.000 K";
                         break;
                 }

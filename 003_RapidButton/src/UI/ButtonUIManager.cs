@@ -424,7 +424,7 @@ namespace RapidButton.UI
 
         private void DeviceManager_DeviceProgrammingComplete(object sender, DeviceMissionedEventArgs e)
         {
-            DeviceMissionRecord dmr = e.MissionRecord;
+            MissioningRecord dmr = e.MissionRecord;
             m_MissionProgressInfoControl.ProgrammingComplete(dmr);
             // The progress display is updated first, then the configuration source gets the same
             // record.
