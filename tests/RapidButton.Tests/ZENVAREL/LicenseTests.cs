@@ -7,7 +7,7 @@ using ZENVAREL.ServicesModel;
 
 namespace RapidButton.Tests.Zenvarel
 {
-    public class LicenseTests
+    public class LicenseTests : WinFormsTest
     {
         /// <summary>
         /// The trial counter's Register opens frmRegister for the registered licence. A timer,

@@ -212,14 +212,16 @@ namespace RapidButton.Tests.ZENVARELUpdate
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public async Task ApplicationClosing_AfterLaterStart_AsksAndInstallsTheDownload(bool bConfirm)
+        public void ApplicationClosing_AfterLaterStart_AsksAndInstallsTheDownload(bool bConfirm)
         {
             AddPackage("Public", Newer());
             int nPort = FreePort();
             string strDownloaded;
             using (StartServer(nPort))
             {
-                strDownloaded = await DownloadNewer(nPort);
+                // Downloaded off this thread, so that the timer and the dialog below are made on the
+                // test thread: mono marshals every window to the thread that made the first one.
+                strDownloaded = Task.Run(() => DownloadNewer(nPort)).GetAwaiter().GetResult();
             }
 
             // A later start picks the pending update up from the registry.
