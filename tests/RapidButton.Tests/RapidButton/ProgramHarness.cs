@@ -249,6 +249,8 @@ namespace RapidButton.Tests.RapidButton
         public void Dispose()
         {
             Close();
+            // Work that the closed window's reader had already posted runs now, not in the next test.
+            Pump(500);
             m_tmrAnswer.Dispose();
             SynchronizationContext.SetSynchronizationContext(m_OldContext);
             Registry.CurrentUser.DeleteSubKeyTree(TrialKey, false);
