@@ -106,7 +106,9 @@ namespace RapidButton.UI
 
             m_lbSensors.Items.Insert(0, md);
             // Selecting the new row raises SelectedIndexChanged, so listeners see the new mission
-            // right away.
+            // right away. Mono leaves a selected row 0 selected through the insert, so the selection
+            // is cleared first.
+            m_lbSensors.ClearSelected();
             m_lbSensors.SelectedIndex = 0;
 
             UpdateItemCount();
@@ -130,17 +132,17 @@ namespace RapidButton.UI
         {
             try
             {
-                // The writer is disposed before Excel opens the file, so the package is released
+                // The writer is disposed before the file is opened, so the package is released
                 // and the file is fully written first.
                 using (WorkbookWriter wkWriter = new WorkbookWriter(Settings))
                 {
                     wkWriter.Save(GetData());
                 }
 
-                // Open the saved workbook:
+                // Open the saved workbook with the desktop's opener, as web pages are opened:
                 if (bOpenInExcel)
                 {
-                    Process.Start(Settings.FilePath);
+                    ZENVAREL.Shell.WebBrowser.ShowUrl(new Uri(Path.GetFullPath(Settings.FilePath)));
                 }
             }
             catch (InvalidOperationException ioex)
