@@ -10,9 +10,9 @@ namespace RapidButton
 		{
 			InitializeComponent();
 			// The start time comes from saved settings and may be stale, so it is moved forward to
-			// now.
+			// now in the settings, which the binding puts into the picker once it is active.
 			if (dtpStartMissionTime.Value < DateTime.Now)
-				dtpStartMissionTime.Value = DateTime.Now;
+				Properties.Settings.Default.StartTime = DateTime.Now;
 			UpdateControls();
 		}
 
