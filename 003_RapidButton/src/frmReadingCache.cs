@@ -40,7 +40,9 @@ namespace RapidButton
       await Task.Factory.StartNew(() => {
         return m_LoadedData = m_Cache.Load();
       });
-      Close();
+      // Mono ignores Close while a dialog that the button polling opened disables this one, and
+      // a DialogResult ends the modal loop once that dialog has closed.
+      DialogResult = DialogResult.OK;
     }
 
     /// <summary>
