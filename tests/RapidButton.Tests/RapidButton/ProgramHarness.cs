@@ -34,6 +34,12 @@ namespace RapidButton.Tests.RapidButton
         public string MessageBoxAnswer = "Yes";
         public frmMain Main;
         private static ProgramHarness s_Last;
+        /// <summary>
+        /// Every test run has the same HOME (test.runsettings), where mono keeps the registry with
+        /// the program's trial counter and the user settings. A run holds this lock from its first
+        /// program test to its end, so a run started beside it waits instead of using its counts.
+        /// </summary>
+        private static FileStream s_RunLock;
 
         private readonly System.Windows.Forms.Timer m_tmrAnswer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Dictionary<string, string> m_OldEnvironment = new Dictionary<string, string>();
@@ -44,6 +50,7 @@ namespace RapidButton.Tests.RapidButton
         public ProgramHarness(bool bWithBus = true, bool bKeepTrial = false)
         {
             s_Last = this;
+            s_RunLock = s_RunLock ?? LockRun();
             // Application.Run gives the program's thread this context; the test runner's own
             // context would run the program's awaits and device events on other threads.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -64,6 +71,24 @@ namespace RapidButton.Tests.RapidButton
             global::RapidButton.Properties.ExportSettings.Default.Reset();
             m_tmrAnswer.Tick += (s, e) => AnswerDialogs();
             m_tmrAnswer.Start();
+        }
+
+        private static FileStream LockRun()
+        {
+            var fs = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "program-tests.lock"),
+                FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            while (true)
+            {
+                try
+                {
+                    fs.Lock(0, 1);
+                    return fs;
+                }
+                catch (IOException)
+                {
+                    Thread.Sleep(500);
+                }
+            }
         }
 
         /// <summary>
@@ -229,8 +254,7 @@ namespace RapidButton.Tests.RapidButton
         }
 
         /// <summary>
-        /// Closes the main window as the user does. The button manager's polling timer outlives the
-        /// window (the program ends there), so it is disposed here before another window starts.
+        /// Closes the main window as the user does.
         /// </summary>
         public void Close()
         {
@@ -241,7 +265,6 @@ namespace RapidButton.Tests.RapidButton
                     Main.Close();
                     Pump(200);
                 }
-                Field<IDisposable>("m_ButtonUIManager").Dispose();
                 Main.Dispose();
             }
         }

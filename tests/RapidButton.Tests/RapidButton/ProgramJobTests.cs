@@ -142,6 +142,8 @@ namespace RapidButton.Tests.RapidButton
                 h.Start();
                 ManualDownload(h);
                 object panel = h.Field<object>("ccMissionConfiguration");
+                // The saved start time (the default, 2020) has passed, so the panel opens at now.
+                Assert.InRange(ProgramHarness.Field<DateTimePicker>(panel, "dtpStartMissionTime").Value, DateTime.Now.AddMinutes(-1), DateTime.Now);
                 ProgramHarness.Field<TextBox>(panel, "txtTagPrefix").Text = "T-";
                 ProgramHarness.Field<NumericUpDown>(panel, "numTag").Value = 7;
                 ProgramHarness.Field<TextBox>(panel, "txtTagSuffix").Text = "x";
@@ -200,6 +202,8 @@ namespace RapidButton.Tests.RapidButton
                 ManualDownload(h);
                 Download(h, ProgramHarness.Button21);
                 Download(h, ProgramHarness.Button41);
+                // The newest download is selected and shown, also when another one was selected.
+                Assert.Equal("B20000003B9E2141", Cell(h.Field<ListView>("lvInfo"), "Sensor ID"));
                 string strCache = Path.Combine(ZENVAREL.Persistence.KnownLocations.UserLocalAppDataPath(false), "Cache");
                 string strKept = Path.Combine(h.Root, "kept");
                 Directory.CreateDirectory(strKept);
@@ -275,7 +279,7 @@ namespace RapidButton.Tests.RapidButton
                     ProgramHarness.Field<TextBox>(f, "txtWorksheet").Text = "Logs";
                     ProgramHarness.Field<TextBox>(f, "txtFirstDataColumn").Text = "B";
                     ProgramHarness.Field<NumericUpDown>(f, "numFirstRow").Value = 2;
-                    ProgramHarness.Field<Button>(f, "bttnExport").PerformClick();
+                    ProgramHarness.Field<Button>(f, "bttnExportAndOpen").PerformClick();
                     return true;
                 };
                 h.Click("tsbSaveToWorkbook");
@@ -357,6 +361,10 @@ namespace RapidButton.Tests.RapidButton
 
                 var settings = global::RapidButton.Properties.Settings.Default;
                 settings.Reload();
+                // Mono never saves a settings class whose section the program's .config declares.
+                var exeConfig = System.Configuration.ConfigurationManager.OpenExeConfiguration(typeof(frmMain).Assembly.Location);
+                Assert.All(new[] { "RapidButton.Properties.Settings", "RapidButton.Properties.ExportSettings" },
+                    strSection => Assert.Null(exeConfig.GetSection("userSettings/" + strSection)));
                 Assert.Equal(new object[] { "DegreesKelvin", true, false, false, "P" },
                     new object[] { settings.TemperatureUnit, settings.LimitSummaryToCursor, settings.AutoDownload, settings.ShowStatistics, settings.TagPrefix });
 

@@ -107,7 +107,7 @@ namespace RapidButton.Tests.RapidButton
             (DateTime)typeof(frmMain).Assembly.GetType("RapidButton.BuildInfo").GetField("BuildTime").GetValue(null);
 
         [Fact]
-        public void ClosingWithoutProLicence_ClearsCache()
+        public void ClosingWithoutProLicence_ClearsCacheAndStopsPolling()
         {
             using (var h = new ProgramHarness())
             {
@@ -116,6 +116,40 @@ namespace RapidButton.Tests.RapidButton
                 Assert.Single(Directory.GetFiles(strCache, "*.mdx"));
                 h.Close();
                 Assert.Empty(Directory.GetFiles(strCache, "*.mdx"));
+                // No reader starts again after the window has closed, so the process can end.
+                ProgramHarness.Pump(700);
+                Assert.Null(ProgramHarness.Field<object>(h.Field<object>("m_ButtonUIManager"), "m_ButtonManager"));
+            }
+        }
+
+        [Fact]
+        public void ReadingCache_ClosesWhenLoadEndsUnderAnotherDialog()
+        {
+            using (var h = new ProgramHarness())
+            using (var frm = new frmReadingCache(new MissionDataCache(Path.Combine(h.Root, "cache"))))
+            using (var tmrStuck = new Timer { Interval = 5000 })
+            {
+                // The button polling opens the unsupported-button notice while the cache loads, and
+                // it stays open until the load has ended.
+                var dlg = new frmUnsupportedDevice(0x10);
+                h.Answer = f => f == dlg;
+                frm.Shown += (s, e) => dlg.ShowDialog(frm);
+                dlg.Shown += (s, e) =>
+                {
+                    ProgramHarness.WaitFor(() => frm.Missions != null);
+                    ProgramHarness.Pump(200);
+                    dlg.Close();
+                };
+                bool bStuck = false;
+                tmrStuck.Tick += (s, e) =>
+                {
+                    bStuck = true;
+                    frm.Close();
+                };
+                tmrStuck.Start();
+                frm.ShowDialog();
+                Assert.False(bStuck);
+                dlg.Dispose();
             }
         }
 
