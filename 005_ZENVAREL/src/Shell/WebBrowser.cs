@@ -5,7 +5,8 @@ using System.IO;
 namespace ZENVAREL.Shell
 {
     /// <summary>
-    /// Opens web pages in the user's desktop browser.
+    /// Opens web pages in the user's desktop browser, and files by their file URI in the desktop's
+    /// program for them.
     /// </summary>
     public static class WebBrowser
     {
