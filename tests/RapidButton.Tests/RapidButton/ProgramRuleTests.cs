@@ -128,10 +128,10 @@ namespace RapidButton.Tests.RapidButton
             using (var h = new ProgramHarness())
             using (var frm = new frmReadingCache(new MissionDataCache(Path.Combine(h.Root, "cache"))))
             using (var tmrStuck = new Timer { Interval = 5000 })
+            using (var dlg = new frmUnsupportedDevice(0x10))
             {
                 // The button polling opens the unsupported-button notice while the cache loads, and
                 // it stays open until the load has ended.
-                var dlg = new frmUnsupportedDevice(0x10);
                 h.Answer = f => f == dlg;
                 frm.Shown += (s, e) => dlg.ShowDialog(frm);
                 dlg.Shown += (s, e) =>
@@ -149,7 +149,6 @@ namespace RapidButton.Tests.RapidButton
                 tmrStuck.Start();
                 frm.ShowDialog();
                 Assert.False(bStuck);
-                dlg.Dispose();
             }
         }
 
