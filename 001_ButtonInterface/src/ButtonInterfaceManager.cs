@@ -302,14 +302,15 @@ namespace ButtonInterface
     }
 
     /// <summary>
-    /// Runs until m_evtQuit is signalled; WaitAny returns 1 for quit, which ends the loop.
+    /// Runs until m_evtQuit is signalled; WaitAny returns 0 for quit, which ends the loop even while
+    /// missions are still queued.
     /// </summary>
     static void MissionThread(object oThis)
     {
       ButtonInterfaceManager bim = (ButtonInterfaceManager)oThis;
-      WaitHandle[] vtWaitHandles = { bim.m_evtLaunchDevices, bim.m_evtQuit };
+      WaitHandle[] vtWaitHandles = { bim.m_evtQuit, bim.m_evtLaunchDevices };
 
-      while (WaitHandle.WaitAny(vtWaitHandles) == 0)
+      while (WaitHandle.WaitAny(vtWaitHandles) == 1)
       {
         //Grab the lead mission on the stack if present
         MissioningRecord mr = null;

@@ -116,7 +116,7 @@ namespace ButtonInterface
 				{
 					// Only a device start later than planned is tolerated without limit; an
 					// earlier start by more than 5 minutes fails.
-					if ((di.MissionStartTime - dtStart.ToLocalTime()).TotalMinutes > 5)
+					if (((DateTimeOffset)di.MissionStartTime - dtStart).TotalMinutes > 5)
 						throw new MissionValidationException("Error in start time");
 				}
 

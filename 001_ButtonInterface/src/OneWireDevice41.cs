@@ -109,7 +109,7 @@ namespace ButtonInterface
 
 				// Right now I am using clock logic from Intelli-Button
 				TimeSpan tsStartDelay = owd.GetMissionStartDelay();
-				TimeSpan tsDelayFromRequestToButtonRequest = cfg.MissionStartTime - DateTime.Now;
+				TimeSpan tsDelayFromRequestToButtonRequest = (DateTimeOffset)cfg.MissionStartTime - DateTimeOffset.Now;
 				// Compares the device delay with the delay still remaining, allowing 5 minutes of
 				// drift either way. For example 30 versus 33 passes, 30 versus 36 fails.
 				if (TimeSpan.FromMinutes(Math.Abs(tsStartDelay.TotalMinutes - tsDelayFromRequestToButtonRequest.TotalMinutes)).TotalMinutes > 5)

@@ -56,9 +56,8 @@ namespace ButtonInterface
 			if (((ClockContainer)this.m_GenericContainer).isClockRunning(m_abyDeviceState) == false)
 				throw new MissionValidationException("Clock isn't running");
 		
-			// Only a device clock running more than 10 s ahead fails here; a clock lagging behind
-			// gives a negative error.
-			if (GetClockError().TotalSeconds > 10)
+			// A device clock more than 10 s ahead of or behind the system clock fails here.
+			if (Math.Abs(GetClockError().TotalSeconds) > 10)
 				throw new MissionValidationException("Error in clock");
 		}
 

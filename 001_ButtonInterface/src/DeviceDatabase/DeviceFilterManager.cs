@@ -300,7 +300,18 @@ namespace ButtonInterface.DeviceDatabase
 			if (xdFetched != null)
 			{
 				NLog.LogManager.GetCurrentClassLogger().Info("Retrieved filter database");
-				xdFetched.Save(strLocalCache);
+				try
+				{
+					xdFetched.Save(strLocalCache);
+				}
+				catch (IOException e)
+				{
+					NLog.LogManager.GetCurrentClassLogger().Error(e, string.Format("Saving database: {0} ", strLocalCache));
+				}
+				catch (UnauthorizedAccessException e)
+				{
+					NLog.LogManager.GetCurrentClassLogger().Error(e, string.Format("Saving database: {0} ", strLocalCache));
+				}
 
 				SetData(xdFetched);
 			}

@@ -90,16 +90,20 @@ namespace RapidButton.Tests.Buttons
 		}
 
 		[Theory]
-		[InlineData(TestBus.Address21)]
-		[InlineData(TestBus.Address41)]
-		public void Mission_IsProgrammedVerifiedAndReadBack(long lAddress)
+		[InlineData(TestBus.Address21, DateTimeKind.Local)]
+		[InlineData(TestBus.Address41, DateTimeKind.Local)]
+		// The tests run in a time zone behind UTC (test.runsettings).
+		[InlineData(TestBus.Address21, DateTimeKind.Utc)]
+		[InlineData(TestBus.Address41, DateTimeKind.Utc)]
+		public void Mission_IsProgrammedVerifiedAndReadBack(long lAddress, DateTimeKind Kind)
 		{
 			using (TestBus.FromExample())
 			using (var Run = new ManagerRun())
 			{
 				Run.WaitForDevice(lAddress);
 				DateTime dtPlanned = DateTime.Now.AddMinutes(30);
-				Run.Manager.QueueToMission(new MissionConfiguration(lAddress, dtPlanned, TimeSpan.FromMinutes(1), new MissionDescriptor("Q17z")));
+				Run.Manager.QueueToMission(new MissionConfiguration(lAddress, Kind == DateTimeKind.Utc ? dtPlanned.ToUniversalTime() : dtPlanned,
+					TimeSpan.FromMinutes(1), new MissionDescriptor("Q17z")));
 
 				var Result = Run.Programmed.WaitFor(x => true);
 				Assert.True(Result.Succeeded, Result.ErrorMessage);
@@ -131,6 +135,25 @@ namespace RapidButton.Tests.Buttons
 				Assert.Equal(3, Result.MissionRecord.Attempts);
 				Assert.StartsWith("Mission should start in", Result.ErrorMessage);
 				Assert.Equal(3, Run.Programming.Items.Count);
+			}
+		}
+
+		[Fact]
+		public void Stop_EndsTheMissionThreadWithMissionsStillQueued()
+		{
+			using (TestBus.FromExample())
+			using (var Run = new ManagerRun())
+			{
+				Run.WaitForDevice(TestBus.Address21);
+				for (int i = 0; i < 20; i++)
+					Run.Manager.QueueToMission(new MissionConfiguration(TestBus.Address21, DateTime.Now.AddMinutes(30),
+						TimeSpan.FromMinutes(1), new MissionDescriptor("S" + i)));
+
+				Run.Manager.Stop();
+				System.Threading.Thread.Sleep(500);
+
+				// Only a mission that had begun before the stop is programmed.
+				Assert.InRange(Run.Programming.Items.Count, 0, 1);
 			}
 		}
 

@@ -111,6 +111,13 @@ namespace RapidButton.Tests.Buttons
 			Assert.Equal(EAllow.Prompt, dfm.AllowUnknownDevices);
 			Assert.Contains("prompt", File.ReadAllText(strCache));
 			Assert.Throws<ArgumentNullException>(() => dfm.BeginUpdate(strRemote, ""));
+
+			// A cache folder that is missing does not keep the downloaded list from being used.
+			var dfmNoCache = new DeviceFilterManager(null);
+			dfmNoCache.BeginUpdate(new Uri(strRemote).AbsoluteUri, Path.Combine(m_strFolder, "missing"));
+			for (int i = 0; i < 100 && dfmNoCache.AllowUnknownDevices != EAllow.Prompt; i++)
+				Thread.Sleep(50);
+			Assert.Equal(EAllow.Prompt, dfmNoCache.AllowUnknownDevices);
 		}
 
 		[Theory]
