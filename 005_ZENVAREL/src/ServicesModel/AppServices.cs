@@ -97,20 +97,18 @@ namespace ZENVAREL.ServicesModel
         /// </summary>
         public object GetService(Type serviceType)
         {
-            // Instance method, yet it always reads the shared instance's lock and dictionary, not
-            // this object's.
             try
             {
-                m_Instance.m_Lock.EnterReadLock();
+                m_Lock.EnterReadLock();
 
-                if (m_Instance.m_RegisteredServices.TryGetValue(serviceType, out var value))
+                if (m_RegisteredServices.TryGetValue(serviceType, out var value))
                 {
                     return value;
                 }
             }
             finally
             {
-                m_Instance.m_Lock.ExitReadLock();
+                m_Lock.ExitReadLock();
             }
 
             return null;

@@ -93,6 +93,8 @@ namespace RapidButton.Tests.Zenvarel
             Assert.False(service.IsValidName("1_"));
             service.ValidateName("x");
             Assert.Throws<ArgumentOutOfRangeException>(() => service.ValidateName("_"));
+            // The whole name must match, not a part of it.
+            Assert.Throws<ArgumentOutOfRangeException>(() => service.ValidateName("2nd shape"));
         }
     }
 }

@@ -109,6 +109,10 @@ namespace RapidButton.Tests.Zenvarel
         {
             var catalog = new PluginCatalog();
             catalog.Search(typeof(TestServiceInstaller).Assembly);
+            var Found = catalog.Plugins.ToList();
+            // A second search of the same assembly finds nothing new.
+            catalog.Search(typeof(TestServiceInstaller).Assembly);
+            Assert.Equal(Found, catalog.Plugins);
 
             // Every plugin is created when found; a class gives one item per attribute, also when
             // it inherits them.

@@ -14,9 +14,9 @@ namespace ZENVAREL.ServicesModel.Factory
         private readonly Regex m_reNameValidator;
         /// <summary>
         /// The default pattern accepts names that start with an ASCII letter followed by letters,
-        /// digits or underscores.
+        /// digits or underscores, and nothing else.
         /// </summary>
-        public NameCreationService() : this("[a-zA-Z][a-zA-Z0-9_]*") { }
+        public NameCreationService() : this(@"^[a-zA-Z][a-zA-Z0-9_]*\z") { }
         public NameCreationService(string strRegularExpression)
         {
             // IsMatch is unanchored, so a pattern without ^ and $ accepts any name that merely

@@ -120,8 +120,8 @@ namespace ZENVAREL.ServicesModel.Plugins
         private bool FindPlugins(Assembly assembly)
         {
             bool bPlugins = false;
-            // Reuses the container already stored for this assembly so a repeated search adds to
-            // it instead of creating a second entry.
+            // Reuses the container already stored for this assembly so a repeated search adds only
+            // the items it does not hold yet, instead of creating a second entry.
             PluginContainer pluginCollection = m_PluginCollections.FirstOrDefault(x => x.Assembly == assembly);
 
             if (pluginCollection == null)
@@ -138,6 +138,8 @@ namespace ZENVAREL.ServicesModel.Plugins
                         // attributes are found on it.
                         foreach (PluginAttribute attrib in exportedType.GetCustomAttributes(typeof(PluginAttribute), AllowInheritance).Cast<PluginAttribute>())
                         {
+                            if (pluginCollection.Plugins.Any(x => x.Implementation == exportedType && x.Attribute.GetType() == attrib.GetType() && x.Attribute.Id == attrib.Id))
+                                continue;
                             pluginCollection.Add(new PluginItem(exportedType, attrib));
                             bPlugins = true;
                         }
@@ -150,9 +152,9 @@ namespace ZENVAREL.ServicesModel.Plugins
             }
             if (bPlugins)
             {
-                // A reused container is added to the list again, so its plugins can then appear
-                // twice in Plugins.
-                m_PluginCollections.Add(pluginCollection);
+                // A reused container is already in the list.
+                if (!m_PluginCollections.Contains(pluginCollection))
+                    m_PluginCollections.Add(pluginCollection);
                 foreach (var Plugin in pluginCollection.Plugins)
                 {
                     // Every plugin is instantiated as soon as it is discovered, regardless of its
