@@ -31,7 +31,7 @@ namespace ZENVAREL.Update
         /// <summary>
         /// Default update server used when no site is provided.
         /// </summary>
-        private readonly Uri m_DefaultUpdateSource = new Uri("http://updates.example", UriKind.Absolute);
+        private readonly Uri m_DefaultUpdateSource = new Uri("https://updates.example", UriKind.Absolute);
 
         private readonly WriteState m_Junk = WriteState.Array;
 

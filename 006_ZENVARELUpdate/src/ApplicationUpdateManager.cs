@@ -612,11 +612,12 @@ namespace ZENVAREL.Update
                     m_bCancelDownloading = false;
                 }
 
+                string strFilename = null;
                 try
                 {
                     web.DownloadProgressChanged += (src, e) => UpdateState_DownloadProgress(e.BytesReceived, e.TotalBytesToReceive);
 
-					string strFilename = Path.GetTempFileName();
+					strFilename = Path.GetTempFileName();
 
                     foreach (Uri uriSource in Response.Sources)
 					{
@@ -652,6 +653,12 @@ namespace ZENVAREL.Update
                     lock (m_oDownloadClientLock)
                     {
 					    m_DownloadClient = null;
+                    }
+
+                    // A committed download has been moved away; a failed or cancelled one is deleted.
+                    if (strFilename != null && File.Exists(strFilename))
+                    {
+                        File.Delete(strFilename);
                     }
 				}
 			}

@@ -229,6 +229,7 @@ namespace ZENVAREL.Update
         {
             if (disposing)
             {
+                Detach();
                 if (components != null)
                 {
                     components.Dispose();
