@@ -68,6 +68,9 @@ namespace RapidButton.UI
             {
                 if (disposing)
                 {
+                    // A reader still connected is detached and stopped with this object.
+                    DetachEvents(m_ButtonManager);
+                    Stop();
                     tmrConnectOneWire.Dispose();
                     tmrConnectOneWire = null; // help gc
                 }

@@ -140,7 +140,7 @@ namespace RapidButton.UI {
             double dSumOfDeviations = Measurements.Sum(x => (x - dMean) * (x - dMean));
             // Sample standard deviation with n-1 in the divisor, e.g. values 1, 2, 3 give
             // deviations summing to 2, so sqrt(2/2) = 1.
-            double dStandardDeviation = nRecords > 2
+            double dStandardDeviation = nRecords > 1
                 ? Math.Sqrt(dSumOfDeviations / (nRecords - 1))
                 : double.NaN;
 

@@ -199,7 +199,7 @@ namespace RapidButton.Tests.RapidButton
 
         [Theory]
         [InlineData(10, 30, "3", "5.000 °C", "6.000 °C", "5.500 °C", "0.500 °C")]
-        [InlineData(10, 20, "2", "5.000 °C", "5.500 °C", "5.250 °C", "–")]
+        [InlineData(10, 20, "2", "5.000 °C", "5.500 °C", "5.250 °C", "0.354 °C")]
         [InlineData(41, 49, "0", "–", "–", "–", "–")]
         public void StatsTableManager_UsesSamplesWithinRange(int nFrom, int nTo, string strCount, string strMin, string strMax, string strMedian, string strDeviation)
         {
