@@ -61,7 +61,19 @@ namespace RapidButton.Tests.Buttons
 
 		public void Write(params string[] astrButtons)
 		{
-			File.WriteAllText(FilePath, "<bus>" + string.Concat(astrButtons) + "</bus>");
+			// Mono refuses the write while the monitor thread is reading the file; it is tried again.
+			for (int i = 0; ; i++)
+			{
+				try
+				{
+					File.WriteAllText(FilePath, "<bus>" + string.Concat(astrButtons) + "</bus>");
+					return;
+				}
+				catch (IOException) when (i < 20)
+				{
+					Thread.Sleep(50);
+				}
+			}
 		}
 
 		public void Dispose()
