@@ -230,9 +230,9 @@ namespace RapidButton
 
         private void frmMain_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // Device access stops first, and its polling with it, so no download can store into the
-            // cache while it is being cleared below, and no reader starts while an update is confirmed.
-            this.m_ButtonUIManager.Stop();
+            // Disposing stops device access first, and its polling with it, so no download can store
+            // into the cache while it is being cleared below, and no reader starts while an update is
+            // confirmed.
             this.m_ButtonUIManager.Dispose();
 
             this.RaiseApplicationClosing();

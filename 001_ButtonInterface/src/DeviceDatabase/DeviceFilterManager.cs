@@ -304,11 +304,7 @@ namespace ButtonInterface.DeviceDatabase
 				{
 					xdFetched.Save(strLocalCache);
 				}
-				catch (IOException e)
-				{
-					NLog.LogManager.GetCurrentClassLogger().Error(e, string.Format("Saving database: {0} ", strLocalCache));
-				}
-				catch (UnauthorizedAccessException e)
+				catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
 				{
 					NLog.LogManager.GetCurrentClassLogger().Error(e, string.Format("Saving database: {0} ", strLocalCache));
 				}
