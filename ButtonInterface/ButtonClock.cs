@@ -8,14 +8,14 @@ namespace ButtonInterface
   internal class ButtonClock
   {
     /// <summary>Time 0 in epoch time</summary>
-    static readonly DateTime m_dtEpocZero = new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc );
+    static readonly DateTime m_dtEpochZero = new DateTime( 1970, 1, 1, 0, 0, 0, DateTimeKind.Utc );
 
     #region Functions
     public static long Now
     {
       get
       {
-        return (long)(DateTime.UtcNow - m_dtEpocZero).TotalMilliseconds;
+        return (long)(DateTime.UtcNow - m_dtEpochZero).TotalMilliseconds;
       }
     }
 
@@ -24,7 +24,7 @@ namespace ButtonInterface
     /// </summary>
     public static DateTime ToSystemTime( long lDeviceClock )
     {
-      return (ButtonClock.m_dtEpocZero).AddMilliseconds(lDeviceClock);
+      return (ButtonClock.m_dtEpochZero).AddMilliseconds(lDeviceClock);
     }
     #endregion
   }

@@ -46,7 +46,7 @@ namespace ButtonInterface
     /// already plugged in get reported.
     /// </summary>
     readonly DateTime m_dtStart = DateTime.UtcNow;
-    readonly ButtonMonitorEventHandler m_MonitorEventHander;
+    readonly ButtonMonitorEventHandler m_MonitorEventHandler;
 
     readonly DSPortAdapter m_PortAdapter;
     readonly SynchronizationContext m_SyncContext;
@@ -59,11 +59,11 @@ namespace ButtonInterface
     /// <summary>
     /// An adapter failure surfaces as NoButtonAdapterException, so callers see one exception type.
     /// </summary>
-    public static ButtonInterfaceManager GetInterface( bool bRetrieveTemeratureData )
+    public static ButtonInterfaceManager GetInterface( bool bRetrieveTemperatureData )
     {
       try
       {
-        return new ButtonInterfaceManager( OneWireAccessProvider.getDefaultAdapter(), bRetrieveTemeratureData );
+        return new ButtonInterfaceManager( OneWireAccessProvider.getDefaultAdapter(), bRetrieveTemperatureData );
       }
       catch (OneWireException ex)
       {
@@ -71,7 +71,7 @@ namespace ButtonInterface
       }
     }
 
-    protected ButtonInterfaceManager( DSPortAdapter PortAdapter, bool bRetrieveTemeratureData )
+    protected ButtonInterfaceManager( DSPortAdapter PortAdapter, bool bRetrieveTemperatureData )
     {
       if (PortAdapter == null)
         throw new ArgumentNullException ("Adapter");
@@ -80,14 +80,14 @@ namespace ButtonInterface
       if (SynchronizationContext.Current == null)
         throw new InvalidOperationException("DeviceQueue should be created in the same thread as the UI. So the context should already exist!");
 
-      if (bRetrieveTemeratureData)
+      if (bRetrieveTemperatureData)
         m_evtAutoDownload.Set();
       else
         m_evtAutoDownload.Reset();
 
       m_PortAdapter = PortAdapter;
       m_SyncContext = SynchronizationContext.Current;
-      m_MonitorEventHander = new ButtonMonitorEventHandler(this);
+      m_MonitorEventHandler = new ButtonMonitorEventHandler(this);
 
     }
     #endregion
@@ -150,7 +150,7 @@ namespace ButtonInterface
       {
         m_Monitor = new DeviceMonitor(PortAdapter);
         m_Monitor.setDoAlarmSearch(false);
-        m_Monitor.addDeviceMonitorEventListener(m_MonitorEventHander);
+        m_Monitor.addDeviceMonitorEventListener(m_MonitorEventHandler);
 
         var thrd = new Thread(BackgroundDeviceMonitorThread)
         {
@@ -326,19 +326,19 @@ namespace ButtonInterface
         }
         if (mr != null)
         {
-          DeviceMonitor tm = null;
+          DeviceMonitor dm = null;
           try
           {
             //Make sure the 1-wire monitor is stopped (because when we program it, it will be lost and invalid)
             lock (bim.m_oMonitorLock)
             {
-              tm = bim.m_Monitor;
+              dm = bim.m_Monitor;
             }
-            if (tm != null)
+            if (dm != null)
             {
               // Programming the device makes the monitor's view of it invalid, so the monitor has
               // to be paused first.
-              if (tm.pauseMonitor(false))
+              if (dm.pauseMonitor(false))
               {
                 bim.RaiseDeviceProgrammingStarted(mr);
                 //Execute the mission start on the specific device
@@ -390,7 +390,7 @@ namespace ButtonInterface
           finally
           {
             //We re-start the monitor and kick off the events thread again
-            tm?.resumeMonitor(false);
+            dm?.resumeMonitor(false);
           }
           //We are here if we succeeded or we want to remove it from the device list
           lock (bim.m_oLock)

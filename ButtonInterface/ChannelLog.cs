@@ -18,11 +18,11 @@ namespace ButtonInterface
 		/// Measurements.
 		/// </summary>
 		public ChannelLog(ChannelType ct, ChannelUnits cu, DateTime dtFirstMeasurement, TimeSpan tsSamplePeriod, 
-			double[] adTemperature)
+			double[] adMeasurements)
 		{
 			DataType = ct;
 			Units = cu;
-			m_adMeasurements = adTemperature;
+			m_adMeasurements = adMeasurements;
 			m_dtFirstMeasurement = dtFirstMeasurement;
 			m_tsSamplePeriod = tsSamplePeriod;
 		}

@@ -72,8 +72,7 @@ namespace ButtonInterface
         m_Logs = new MissionLogs();
         foreach (XmlNode xnLog in logs)
         {
-          var l = new ChannelLog(xnLog);
-          m_Logs.Add( l );
+          m_Logs.Add( new ChannelLog(xnLog) );
         }
       }
       catch (FormatException ex)

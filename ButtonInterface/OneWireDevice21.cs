@@ -40,7 +40,6 @@ namespace ButtonInterface
 				nDelayInMinutes = 0;
 
 			// Should be using transaction support on Intellibuttons, but doesn't matter anyway
-			var sw = System.Diagnostics.Stopwatch.StartNew();
 			using (new ExclusiveBlock(m_Container.getAdapter()))
 			{
 				// Button might be running
@@ -138,7 +137,6 @@ namespace ButtonInterface
 		/// </summary>
 		public MissionData DownloadData(IProgress<double> ProgressReport = null)
 		{
-			DateTime dt = DateTime.Now;
 			MissionDescriptor mission = GetMissionInformation();
 			DateTime dtMissionStart = GetMissionStartTime();
 			int nNumberOfSamples = GetDeviceSamplesCounter();
@@ -151,7 +149,6 @@ namespace ButtonInterface
 
 			missionLogs.Add(tlog);
 
-			TimeSpan tsTotal = DateTime.Now - dt;
 			return new MissionData(m_lDevice, dtMissionStart, nNumberOfSamples,
 				mission, missionLogs,  DateTimeOffset.Now);
 		}
@@ -166,7 +163,7 @@ namespace ButtonInterface
 			byte bL = m_abyDeviceState[18];
 			int nM = m_abyDeviceState[19];
 			nM <<= 8;
-			nM |= (int)bL;
+			nM |= bL;
 			if (nM > 0)
 				return (m_utcStateRead + new TimeSpan(0, nM, 0)).ToLocalTime();
 			return DateTime.MinValue;

@@ -36,7 +36,6 @@ namespace ButtonInterface
 				nDelayInMinutes = 0;
 
 
-			var sw = System.Diagnostics.Stopwatch.StartNew();
 			// Should be using transaction support on Intellibuttons, but doesn't matter anyway
 			using (new ExclusiveBlock(m_Container.getAdapter()))
 			{
@@ -135,7 +134,6 @@ namespace ButtonInterface
 
 		public MissionData DownloadData(IProgress<double> ProgressReport = null)
 		{
-			var sw = System.Diagnostics.Stopwatch.StartNew();
 			MissionDescriptor mission = GetMissionInformation();
 			m_Container.loadMissionResults();
 			DateTime dtMissionStart = GetTimeStampOfFirstSample();
@@ -225,23 +223,23 @@ namespace ButtonInterface
 			if (m_Container.getMissionChannelEnable(nChannel, m_abyDeviceState))
 			{
 				var nSamples = m_Container.getMissionSampleCount(nChannel);
-				double[] adTemperatures = new double[nSamples];
+				double[] adMeasurements = new double[nSamples];
 				for (var i = 0; i < nSamples; i++)
 				{
-					adTemperatures[i] = m_Container.getMissionSample(nChannel, i);
+					adMeasurements[i] = m_Container.getMissionSample(nChannel, i);
 					if (ProgressReporter != null && (i % 128) == 0)
 						ProgressReporter.Report(((double)i / nSamples) * 100);
 				}
 
 				DateTime dt = DateTime.MinValue;
-				if (adTemperatures.Length != 0)
+				if (adMeasurements.Length != 0)
 				{
 					dt = DateTimeOffset.FromUnixTimeMilliseconds(m_Container.getMissionTimeStamp(nChannel)).DateTime;
 					dt = DateTime.SpecifyKind(dt, DateTimeKind.Utc);
 				}
 				TimeSpan tsSamplePeriod = TimeSpan.FromSeconds(m_Container.getMissionSampleRate(nChannel));
 				ChannelLog channelLog = new ChannelLog(ct, cu,
-					dt, tsSamplePeriod, adTemperatures);
+					dt, tsSamplePeriod, adMeasurements);
 				Logs.Add(channelLog);
 			}
 			if (ProgressReporter != null)

@@ -74,7 +74,7 @@ namespace ButtonInterface
 			{
 				// GetUserDataMemory returns a MemoryBankNVCRC, so this cast holds when a bank is
 				// found.
-				MemoryBankNV userMemory = (MemoryBankNV)GetUserDataMemory();
+				MemoryBankNV userMemory = GetUserDataMemory();
 				if (userMemory == null)
 					throw new ButtonException("Can't get device memory. Incompatible device?");
 				byte[] data = MissionInformation.ToRaw();
@@ -99,7 +99,7 @@ namespace ButtonInterface
 			foreach (MemoryBank mb in m_GenericContainer.getMemoryBanks())
 			{
 				MemoryBankNVCRC nvcrc = mb as MemoryBankNVCRC;
-				string strBankDescription = (nvcrc as MemoryBankNV)?.getBankDescription();
+				string strBankDescription = nvcrc?.getBankDescription();
 				if (nvcrc != null
 					&& nvcrc.isGeneralPurposeMemory() && nvcrc.isNonVolatile() && nvcrc.isReadWrite())
 				{

@@ -65,8 +65,7 @@ namespace ButtonInterface
 		protected static void Play(Stream s)
 		{
 			s.Seek(0, SeekOrigin.Begin);
-			System.Media.SoundPlayer sp = new SoundPlayer(s);
-			sp.Play();
+			new SoundPlayer(s).Play();
 		}
 	}
 }

@@ -327,11 +327,11 @@ namespace ButtonInterface.DeviceDatabase
 				{
 					using (var xsdRdr = XmlReader.Create(xsdStrm))
 					{
-						XmlReaderSettings xsd = new XmlReaderSettings();
-						xsd.Schemas.Add("http://cTemp.TorviTor.com/data/DeviceDB.xsd", xsdRdr);
-						xsd.ValidationType = ValidationType.Schema;
+						XmlReaderSettings xrsSettings = new XmlReaderSettings();
+						xrsSettings.Schemas.Add("http://cTemp.TorviTor.com/data/DeviceDB.xsd", xsdRdr);
+						xrsSettings.ValidationType = ValidationType.Schema;
 
-						using (var reader = XmlReader.Create(strSource, xsd))
+						using (var reader = XmlReader.Create(strSource, xrsSettings))
 						{
 							XmlDocument xdData = new XmlDocument();
 							xdData.Load(reader);
