@@ -82,7 +82,7 @@ namespace ZENVAREL.Update
 			m_CurrentVersion = CurrentApplicationVersion;
 		}
 
-	    public Uri UpdateServce => m_uriUpdateService;
+	    public Uri UpdateService => m_uriUpdateService;
 
 	    public string Scope
 	    {

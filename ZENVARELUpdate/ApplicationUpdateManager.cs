@@ -148,17 +148,17 @@ namespace ZENVAREL.Update
                     HistoryLink = null;
                 }
 
-                bool AskToInstall = true;
+                bool bInstall = true;
 
                 if (m_bShowConfirmationUI)
                 {
                     using (frmStartInstall frmStartInstall = new frmStartInstall(Snapshot.InstalledVersion, Snapshot.DownloadedVersion, HistoryLink))
                     {
-                        AskToInstall = frmStartInstall.ShowDialog() == DialogResult.OK;
+                        bInstall = frmStartInstall.ShowDialog() == DialogResult.OK;
                     }
                 }
 
-                if (AskToInstall)
+                if (bInstall)
                 {
                     m_Applier.ApplyUpdate(Snapshot.PathToDownloadedUpdate, Snapshot.DownloadedVersion);
                 }
