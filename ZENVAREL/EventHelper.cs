@@ -34,7 +34,7 @@ namespace ZENVAREL
                         // raise later never reaches the catch below.
                         if (Target != null && Target.InvokeRequired)
                         {
-                            Target.BeginInvoke(listener, new[] { Sender, (object)Arguments });
+                            Target.BeginInvoke(listener, new[] { Sender, Arguments });
                         }
                         else
                         {
@@ -76,7 +76,7 @@ namespace ZENVAREL
                     {
                         if (Target != null && Target.InvokeRequired)
                         {
-                            Target.BeginInvoke(listener, new[] { Sender, (object)Arguments });
+                            Target.BeginInvoke(listener, new[] { Sender, Arguments });
                         }
                         else
                         {
@@ -110,7 +110,7 @@ namespace ZENVAREL
                     {
                         if (Target != null && Target.InvokeRequired)
                         {
-                            Target.BeginInvoke(listener, new[] { Sender, (object)Arguments });
+                            Target.BeginInvoke(listener, new[] { Sender, Arguments });
                         }
                         else
                         {
@@ -145,7 +145,7 @@ namespace ZENVAREL
                     {
                         if (Target != null && Target.InvokeRequired)
                         {
-                            Target.BeginInvoke(listener, new[] { Sender, (object)Arguments });
+                            Target.BeginInvoke(listener, new[] { Sender, Arguments });
                         }
                         else
                         {
@@ -184,11 +184,11 @@ namespace ZENVAREL
                     {
                         if (Target != null && Target.InvokeRequired)
                         {
-                            Target.BeginInvoke(listener, new[] { Sender, (object)Arguments });
+                            Target.BeginInvoke(listener, new[] { Sender, Arguments });
                         }
                         else
                         {
-                            listener.DynamicInvoke(new[] { Sender, (object)Arguments });
+                            listener.DynamicInvoke(new[] { Sender, Arguments });
                         }
                     }
                     catch (Exception E)

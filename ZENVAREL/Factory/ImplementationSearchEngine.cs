@@ -53,9 +53,7 @@ namespace ZENVAREL.Factory
                 {
                     // LoadFrom keeps each assembly loaded for the life of the process, even if no
                     // type in it qualifies.
-                    Assembly assembly = Assembly.LoadFrom(file);
-
-                    result.AddRange(this.Search(assembly));
+                    result.AddRange(this.Search(Assembly.LoadFrom(file)));
                 }
                 catch(Exception E)
                 {
@@ -74,9 +72,7 @@ namespace ZENVAREL.Factory
 
             // Only public types are considered; a type that fails to load makes GetExportedTypes
             // throw for the whole assembly.
-            Type[] Exported = assembly.GetExportedTypes();
-
-            foreach (Type t in Exported)
+            foreach (Type t in assembly.GetExportedTypes())
             {
                 // Abstract classes pass this test and are listed, but creating them will fail.
                 if (t.IsClass)
@@ -93,9 +89,7 @@ namespace ZENVAREL.Factory
 
                     if (m_bRequireDefaultConstructor)
                     {
-                        var ConstructorInfo = t.GetConstructor(Type.EmptyTypes);
-
-                        if(ConstructorInfo == null)
+                        if (t.GetConstructor(Type.EmptyTypes) == null)
                             continue;
                     }
 

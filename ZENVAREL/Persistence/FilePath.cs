@@ -56,17 +56,17 @@ namespace ZENVAREL.Persistence
 
             // Unlike the XmlNode constructor, this one requires both elements and throws if either
             // is absent.
-            var element1 = xeValue.Element("path");
+            var xePath = xeValue.Element("path");
             
-            if (element1 == null)
+            if (xePath == null)
                 throw new ArgumentNullException("path");
-            XElement element2 = xeValue.Element("relative");
+            XElement xeRelative = xeValue.Element("relative");
             
-            if (element2 == null)
+            if (xeRelative == null)
                 throw new ArgumentNullException("relative");
 
-            m_strPath = element1.Value;
-            m_bRelative = XmlConvert.ToBoolean(element2.Value);
+            m_strPath = xePath.Value;
+            m_bRelative = XmlConvert.ToBoolean(xeRelative.Value);
         }
 
         /// <summary>
@@ -94,12 +94,10 @@ namespace ZENVAREL.Persistence
 
         public XElement ToXElement()
         {
-            var xeResult = new XElement("file-path",
+            return new XElement("file-path",
                 new XElement("path", m_strPath),
                 new XElement("relative", XmlConvert.ToString(m_bRelative))
                 );
-
-            return xeResult;
         }
 
         public string Path => m_strPath;

@@ -15,9 +15,9 @@ namespace ZENVAREL.Persistence
         /// </summary>
         Boolean TryGet(String strName, ref String strValue);
         Boolean TryGet(String strName, ref Boolean bValue);
-        Boolean TryGet(String strName, ref Int32 bValue);
+        Boolean TryGet(String strName, ref Int32 nValue);
         Boolean TryGet(String strName, ref ushort uValue);
-        Boolean TryGet(String strName, ref long uValue);
+        Boolean TryGet(String strName, ref long nValue);
         /// <summary>
         /// The XElement overload uses out, so it must always assign xeValue.
         /// </summary>

@@ -24,7 +24,7 @@ namespace ZENVAREL.Persistence
         /// Replace overwrites any existing item with the same name in the given scope.
         /// </summary>
         void Replace(string strName, Icon ico, PersistentScopeSelection Scope);
-        void Replace(string strName, Image ico, PersistentScopeSelection Scope);
+        void Replace(string strName, Image img, PersistentScopeSelection Scope);
         void Replace(string strName, System.Xml.Linq.XDocument xd, PersistentScopeSelection Scope);
         void RemoveImage(string strName, PersistentScopeSelection Scope);
         IItemSettingsWriter ProjectSettings { get; }

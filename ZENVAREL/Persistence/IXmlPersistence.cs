@@ -17,7 +17,7 @@ namespace ZENVAREL.Persistence
         /// <summary>
         /// Loads the state of the instance from the XmlNode. 
         /// </summary>
-        /// <param name="xrSource">The XmlNode to read from</param>
-        void Load(XmlNode xrSource);
+        /// <param name="xnSource">The XmlNode to read from</param>
+        void Load(XmlNode xnSource);
     }
 }

@@ -61,14 +61,12 @@ namespace ZENVAREL.ServicesModel.Plugins
         /// <param name="Option"></param>
         public void Search(string strBasePath, SearchOption Option = SearchOption.TopDirectoryOnly, string strExtension = "dll")
         {
-            // The stopwatch is started but its reading is never used.
-            System.Diagnostics.Stopwatch L_Stopwatch = System.Diagnostics.Stopwatch.StartNew();
             // An extension of "dll" gives the pattern "*.dll".
-            string L_strSearch = string.Format("*.{0}", strExtension);
+            string strPattern = string.Format("*.{0}", strExtension);
             
             // Directory.GetFiles throws if strBasePath does not exist or cannot be read; that is
             // not caught here.
-            Search(Directory.GetFiles(strBasePath, L_strSearch, Option));
+            Search(Directory.GetFiles(strBasePath, strPattern, Option));
         }
         /// <summary>
         /// Each file is loaded as an assembly and searched in turn.
@@ -79,8 +77,7 @@ namespace ZENVAREL.ServicesModel.Plugins
             {
                 try
                 {
-                    Assembly A = Assembly.LoadFrom(File);
-                    Search(A);
+                    Search(Assembly.LoadFrom(File));
                 }
                 catch (Exception ex)
                 {
@@ -104,10 +101,10 @@ namespace ZENVAREL.ServicesModel.Plugins
             bool bRequireAssemblyAttribute = RequireAssemblyAttribute;
             if (bRequireAssemblyAttribute || bAllowAnyway)
             {
-                object[] Assemblyattributes = assembly.GetCustomAttributes(typeof(PluginContainerAttribute), false);
+                object[] assemblyAttributes = assembly.GetCustomAttributes(typeof(PluginContainerAttribute), false);
                 // An assembly counts as marked only if it carries PluginContainerAttribute with
                 // Enabled true.
-                bHasAttribute = (Assemblyattributes.Length > 0) && ((PluginContainerAttribute)Assemblyattributes[0]).Enabled;
+                bHasAttribute = (assemblyAttributes.Length > 0) && ((PluginContainerAttribute)assemblyAttributes[0]).Enabled;
             }
             // When the attribute is not required every assembly is searched; otherwise only marked
             // ones.
@@ -175,11 +172,11 @@ namespace ZENVAREL.ServicesModel.Plugins
         /// </summary>
         private List<string> GetAllFiles(string strBasePath, string strSearchPattern, SearchOption Option)
         {
-            List<String> APaths = new List<String>();
+            List<String> lstPaths = new List<String>();
             DirectoryInfo di = new DirectoryInfo(strBasePath);
-            GetAllFiles(di, strSearchPattern, Option, APaths);
+            GetAllFiles(di, strSearchPattern, Option, lstPaths);
 
-            return APaths;
+            return lstPaths;
         }
         /// <summary>
         /// Option is passed down but not consulted; recursion always goes into every subfolder.
@@ -218,11 +215,11 @@ namespace ZENVAREL.ServicesModel.Plugins
         public void InstallApplicationServices(IAppServiceContainer sc)
         {
             List<Exception> Errors = new List<Exception>();
-            foreach (IAppServiceInstaller Aci in SelectPlugins<IAppServiceInstaller>())
+            foreach (IAppServiceInstaller appServiceInstaller in SelectPlugins<IAppServiceInstaller>())
             {
                 try
                 {
-                    Aci.InstallApplicationService(sc);
+                    appServiceInstaller.InstallApplicationService(sc);
                 }
                 catch (Exception ex)
                 {
@@ -255,7 +252,7 @@ namespace ZENVAREL.ServicesModel.Plugins
                 throw new AggregateException("Errors loading components", Errors);
         }
 
-        public void Exceute<IPluginInterface>(Action<IPluginInterface> action) where IPluginInterface : class
+        public void Execute<IPluginInterface>(Action<IPluginInterface> action) where IPluginInterface : class
         {
             Type InterfaceType = typeof(IPluginInterface);
             // Only items with a created instance assignable to the requested type are passed to
