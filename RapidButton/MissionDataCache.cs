@@ -54,8 +54,7 @@ namespace RapidButton
         try {
           XmlDocument Doc = new XmlDocument();
           Doc.Load(strPath);
-          MissionData Item = new MissionData(Doc.DocumentElement);
-          results.Add(Item);
+          results.Add(new MissionData(Doc.DocumentElement));
         }
         catch (MissionDataLoadException ex) {
           LogManager.GetCurrentClassLogger().Error(ex, "Error loading from " + strPath);

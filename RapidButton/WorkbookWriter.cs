@@ -31,8 +31,7 @@ namespace RapidButton
             if (settings == null) { throw new ArgumentNullException("settings"); }
 
             m_Settings = settings;
-            System.IO.FileInfo path = new System.IO.FileInfo(m_Settings.FilePath);
-            m_Workbook = new ExcelPackage(path);
+            m_Workbook = new ExcelPackage(new System.IO.FileInfo(m_Settings.FilePath));
             m_Worksheet = GetWorksheet(m_Settings.Worksheet);
 
             m_nCurrentColumn = 1;
@@ -79,7 +78,7 @@ namespace RapidButton
             m_Workbook.Save();
         }
 
-        private void Save(MissionData sd)
+        private void Save(MissionData md)
         {
             // Every block starts at the same row; only the column cursor carries over from one
             // mission to the next.
@@ -88,9 +87,9 @@ namespace RapidButton
             {
                 // The tag row is reserved even when the mission has no tag, so data rows line up
                 // across blocks.
-                if (sd.Mission.HasTag)
+                if (md.Mission.HasTag)
                 {
-                    SetValue(m_Worksheet.Cells[nCurrentRow, m_nCurrentColumn], sd.Mission.Tag, ExcelHorizontalAlignment.Left);
+                    SetValue(m_Worksheet.Cells[nCurrentRow, m_nCurrentColumn], md.Mission.Tag, ExcelHorizontalAlignment.Left);
                 }
                 nCurrentRow++;
             }
@@ -99,25 +98,25 @@ namespace RapidButton
             {
                 // Serial number is the address in uppercase hex without a prefix, e.g. 255 becomes
                 // "FF".
-                SetValue(m_Worksheet.Cells[nCurrentRow, m_nCurrentColumn], sd.Address.ToString("X"), ExcelHorizontalAlignment.Left);
+                SetValue(m_Worksheet.Cells[nCurrentRow, m_nCurrentColumn], md.Address.ToString("X"), ExcelHorizontalAlignment.Left);
                 nCurrentRow++;
             }
 
 
             // Log the data
-            MissionLogs logs = sd.Logs;
+            MissionLogs logs = md.Logs;
             // A mission without logs still uses its tag and serial rows but does not advance the
             // column, so the next mission writes over those cells.
             if (logs != null)
             {
                 bool bFirstChannelInBlock = true;
                 int nRowInBlock = nCurrentRow;
-                int nCurrentOffset = m_nCurrentColumn;
+                int nTimeColumn = m_nCurrentColumn;
                 // Reserves the time column; each channel adds its data column below. With two
                 // channels starting at column 1 the block spans columns 1 to 3, and the cursor
                 // moves to 4 plus the gap.
                 m_nCurrentColumn += 1;
-                int nDataColumn = nCurrentOffset + 1;
+                int nDataColumn = nTimeColumn + 1;
 
                 foreach (ChannelLog channel in logs.Channels)
                 {
@@ -145,7 +144,7 @@ namespace RapidButton
                         // so they are assumed to be sampled at the same times.
                         if (bFirstChannelInBlock)
                         {
-                            SetValue(m_Worksheet.Cells[nRowInBlock + i, nCurrentOffset], channel.GetTime(i).ToLocalTime(), ExcelHorizontalAlignment.Right, true);
+                            SetValue(m_Worksheet.Cells[nRowInBlock + i, nTimeColumn], channel.GetTime(i).ToLocalTime(), ExcelHorizontalAlignment.Right, true);
                         }
 
                         // Set the data in the sheet
@@ -153,7 +152,7 @@ namespace RapidButton
                         i++;
                         // Widths are reset on every sample; this does not change the result, only
                         // repeats the work.
-                        m_Worksheet.Column(nCurrentOffset).Width = 20;
+                        m_Worksheet.Column(nTimeColumn).Width = 20;
                         m_Worksheet.Column(nDataColumn).Width = 20;
                     }
 

@@ -119,7 +119,7 @@ namespace RapidButton
 			this.bttnNextTag.TabIndex = 24;
 			this.bttnNextTag.Text = "Next Tag";
 			this.bttnNextTag.UseVisualStyleBackColor = true;
-			this.bttnNextTag.Click += new System.EventHandler(this.bttnNext_Click);
+			this.bttnNextTag.Click += new System.EventHandler(this.bttnNextTag_Click);
 			// 
 			// bttnPreviousTag
 			// 

@@ -43,17 +43,15 @@ namespace RapidButton
 			}
 
 			// The sample rate is 1 to 255 minutes, so 15 gives a 15-minute interval.
-			var mw = new ButtonInterface.MissionConfiguration(lConnectedDevice, StartTime, TimeSpan.FromMinutes((double)numSampleRate.Value), md);
-
-			return mw;
+			return new ButtonInterface.MissionConfiguration(lConnectedDevice, StartTime, TimeSpan.FromMinutes((double)numSampleRate.Value), md);
 		}
 
 		public void ProgrammingComplete(ButtonInterface.MissioningRecord mr)
 		{
-			var sucess = mr.IsMissioned;
+			var bSuccess = mr.IsMissioned;
 			// Steps only after a successful programming run, and stays below Maximum because
 			// setting Value past it throws.
-			if (chkAutoIncrementTag.Checked && numTag.Value < numTag.Maximum && sucess)
+			if (chkAutoIncrementTag.Checked && numTag.Value < numTag.Maximum && bSuccess)
 				numTag.Value += 1;
 		}
 
@@ -68,7 +66,7 @@ namespace RapidButton
 			return $"{txtTagPrefix.Text}{numTag.Value}{txtTagSuffix.Text}";
 		}
 
-		private void bttnNext_Click(object sender, EventArgs e)
+		private void bttnNextTag_Click(object sender, EventArgs e)
 		{
 			if (numTag.Value < numTag.Maximum)
 			{

@@ -527,18 +527,17 @@ namespace RapidButton
                 if (dr == DialogResult.OK || dr == DialogResult.Yes)
                 {
                     bool bOpenAfterSave = dr == DialogResult.Yes;
-                    StorageSettings o = frm.ExportSettings;
+                    StorageSettings Settings = frm.ExportSettings;
                     // ensure we save with the current temperature unit
-                    o.TemperatureUnit = this.tusUnits.TemperatureUnits;
-                    this.m_CacheUIManager.SaveCache(bOpenAfterSave, o);
+                    Settings.TemperatureUnit = this.tusUnits.TemperatureUnits;
+                    this.m_CacheUIManager.SaveCache(bOpenAfterSave, Settings);
                 }
             }
         }
 
         private void bttnCrash_Click(object sender, EventArgs e)
         {
-            ArgumentException arg = new ArgumentException("CrashTestDummy");
-            throw arg;
+            throw new ArgumentException("CrashTestDummy");
         }
 
         private void tsbUpdateCheck_Click(object sender, EventArgs e)

@@ -66,9 +66,9 @@ namespace RapidButton
     /// </summary>
     private void UpdateControls()
     {
-      Boolean Enabled = IsPathValid() && IsCellValid();
-      bttnExport.Enabled = Enabled;
-      bttnExportAndOpen.Enabled = Enabled;
+      Boolean bEnabled = IsPathValid() && IsCellValid();
+      bttnExport.Enabled = bEnabled;
+      bttnExportAndOpen.Enabled = bEnabled;
     }
 
     private Boolean IsPathValid()

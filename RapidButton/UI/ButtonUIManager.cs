@@ -373,26 +373,26 @@ namespace RapidButton.UI
         {
             if (m_tspbDownloadProgress != null)
             {
-                int nProgessValue = 0;
+                int nProgressValue = 0;
                 // Clamps to 0 to 100; negative values and NaN both give 0, and 150 gives 100.
                 if ((e.Progress > 0) && (e.Progress < 100))
                 {
-                    nProgessValue = (int)e.Progress;
+                    nProgressValue = (int)e.Progress;
                 }
                 else if (e.Progress >= 100)
                 {
-                    nProgessValue = 100;
+                    nProgressValue = 100;
                 }
-                m_tspbDownloadProgress.Value = nProgessValue;
-                if (nProgessValue > 1)
+                m_tspbDownloadProgress.Value = nProgressValue;
+                if (nProgressValue > 1)
                 {
                     // WinForms includes a tricky debug mechanism; if the value is set to 1 or greater
                     // but decreasing, the control decreases.  Since this is internal to windows
                     // messages, we don't actually see a change, causing an InvalidOperationException
                     // when we change the value to a lesser value.
                     // Increment to a final value; this displays correctly.
-                    m_tspbDownloadProgress.Value = nProgessValue - 1;
-                    m_tspbDownloadProgress.Value = nProgessValue;
+                    m_tspbDownloadProgress.Value = nProgressValue - 1;
+                    m_tspbDownloadProgress.Value = nProgressValue;
                 }
             }
         }

@@ -58,7 +58,7 @@ namespace RapidButton.UI
         #region Events
 
         public event EventHandler<SelectedMissionChangedEventArgs> SelectedMissionChanged;
-        private void RaiseDeviceSelected(MissionData md)
+        private void RaiseSelectedMissionChanged(MissionData md)
         {
             UpdateControls();
             SelectedMissionChanged.Dispatch(this, () => new SelectedMissionChangedEventArgs(md));
@@ -124,7 +124,7 @@ namespace RapidButton.UI
             m_Cache.ClearAll();
             // Clearing removes the selection without raising SelectedIndexChanged, so listeners
             // are told directly.
-            RaiseDeviceSelected(null);
+            RaiseSelectedMissionChanged(null);
             RaiseCacheContentChanged();
         }
 
@@ -175,8 +175,7 @@ namespace RapidButton.UI
         }
         private void lbSensors_SelectedIndexChanged(object sender, EventArgs e)
         {
-            MissionData md = m_lbSensors.SelectedItem as MissionData;
-            RaiseDeviceSelected(md);
+            RaiseSelectedMissionChanged(m_lbSensors.SelectedItem as MissionData);
         }
 
         private void bttnClearCache_Click(object sender, EventArgs e)
@@ -206,7 +205,7 @@ namespace RapidButton.UI
                 }
 
                 UpdateItemCount();
-                RaiseDeviceSelected(null);
+                RaiseSelectedMissionChanged(null);
                 RaiseCacheContentChanged();
             }
         }

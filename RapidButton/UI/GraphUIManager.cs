@@ -66,8 +66,8 @@ namespace RapidButton.UI {
                 m_zgGraph.GraphPane.GraphObjList.Add(m_CursorShade);
             }
 
-            m_zgGraph.CursorEdited += new ZedGraphControl.CursorEditHandler(grphTemperature_CursorEdited);
-            m_zgGraph.ZoomEvent += new ZedGraphControl.ZoomEventHandler(grphTemperature_ZoomEvent);
+            m_zgGraph.CursorEdited += new ZedGraphControl.CursorEditHandler(zgGraph_CursorEdited);
+            m_zgGraph.ZoomEvent += new ZedGraphControl.ZoomEventHandler(zgGraph_ZoomEvent);
         }
 
         private void RaiseDataChanged() {
@@ -200,25 +200,25 @@ namespace RapidButton.UI {
                 double end = cursors[1].Location;
                 // Cursors can be dragged past each other, so the start is the smaller position
                 // whatever its index.
-                double a = Math.Min(start, end);
-                double b = Math.Max(start, end);
+                double dLeft = Math.Min(start, end);
+                double dRight = Math.Max(start, end);
 
                 // Map to x-axis range:
                 Scale scale = m_zgGraph.GraphPane.XAxis.Scale;
                 // Linear map from axis fraction to XDate value, e.g. fraction 0.25 on a scale from
                 // 100 to 200 gives 125.
-                a = a * (scale.Max - scale.Min) + scale.Min;
-                b = b * (scale.Max - scale.Min) + scale.Min;
+                dLeft = dLeft * (scale.Max - scale.Min) + scale.Min;
+                dRight = dRight * (scale.Max - scale.Min) + scale.Min;
 
-                dtStart = new XDate(a);
-                dtEnd = new XDate(b);
+                dtStart = new XDate(dLeft);
+                dtEnd = new XDate(dRight);
             }
         }
 
-        private void grphTemperature_CursorEdited(ZedGraphControl sender, GraphPane pane, CursorObj cursor) {
+        private void zgGraph_CursorEdited(ZedGraphControl sender, GraphPane pane, CursorObj cursor) {
             UpdateStats();
         }
-        private void grphTemperature_ZoomEvent(ZedGraphControl sender, ZoomState oldState, ZoomState newState) {
+        private void zgGraph_ZoomEvent(ZedGraphControl sender, ZoomState oldState, ZoomState newState) {
             UpdateStats();
         }
 
